@@ -34,7 +34,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => bools.GetValueOrDefault(name);
         public void SetInteger(string name, int value) => ints[name] = value;
-        public int GetInteger(string name) => ints.GetValueOrDefault(name);
     }
 }
 

@@ -19,7 +19,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
     }
 
     // An axis-aligned box around the object.
@@ -27,7 +26,7 @@ namespace UnityEngine
     {
         public Vector2 size = new Vector2(1, 1);
 
-        internal Vector2 Center => (Vector2)transform.position + offset;
+        internal Vector2 Center => transform.position;
 
         internal bool Overlaps(BoxCollider2D other)
         {
