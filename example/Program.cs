@@ -36,10 +36,11 @@ public static class Program
             Engine.Step();
             step++;
 
-            PlayerController pc = GameObject.Find("Player").GetComponent<PlayerController>();
-            if (GameObject.Find("Player") != player)
+            GameObject current = GameObject.Find("Player");
+            PlayerController pc = current.GetComponent<PlayerController>();
+            if (current != player)
             {
-                player = GameObject.Find("Player");
+                player = current;
                 reloaded = step;
                 Console.WriteLine($"t={step / (float)Second:0.00}s scene reloaded");
             }

@@ -69,7 +69,7 @@ namespace UnityEngine
         // Raises one phase of an action with a value; a disabled action raises nothing.
         public static void Raise(InputAction action, InputActionPhase phase, object value)
         {
-            if (InputSystem.InputSystem.ListEnabledActions().Contains(action))
+            if (InputSystem.InputSystem.enabled.Contains(action))
             {
                 action.Raise(phase, value);
             }
