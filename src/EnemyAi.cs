@@ -238,7 +238,7 @@ public class EnemyAi : MonoBehaviour
                 anglePrev = 0;
                 // Spreads the volley across a -90 degree fan: 3 shots give steps of -30, firing at
                 // -15, -45 and -75.
-                angle = -90 / projNum;
+                angle = -90f / projNum;
                 cyclet = 0;
                 StartFiring = true;
             }
