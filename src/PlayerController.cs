@@ -139,8 +139,8 @@ public class PlayerController : MonoBehaviour
         }
 
         // Drains speed against the pressed direction for 20 physics steps after an obstacle hit.
-        // Line 624 rewrites _MoveVar.x later in this same step, so the drain only holds when
-        // DifControls is true.
+        // The camera-relative speed set below rewrites _MoveVar.x later in this same step, so the
+        // drain only holds when DifControls is true.
         if (CollideSlow > 0)
         {
             float MoveDrain = 0.3f + 0.1f * DifPoint;
@@ -436,8 +436,7 @@ public class PlayerController : MonoBehaviour
                     // the active scene.
                     if (PlayWin)
                     {
-                        Scene StartGame = SceneManager.GetActiveScene();
-                        SceneManager.LoadScene(StartGame.name);
+                        SceneManager.LoadScene(SceneManager.GetActiveScene().name);
                     }
                     else if (Health < 1)
                     {
