@@ -41,8 +41,8 @@ public class CameraMovement : MonoBehaviour
         MainCam = GameObject.Find("Main Camera");
         PlayerObj = GameObject.Find("Player");
         EnemyObj = GameObject.Find("Enemy");
-        CameraPos = (Vector2)this.gameObject.transform.position;
-        PlayerPos = (Vector2)PlayerObj.transform.position;
+        CameraPos = this.gameObject.transform.position;
+        PlayerPos = PlayerObj.transform.position;
         difPoints = PlayerObj.GetComponent<PlayerController>().DifPoint;
         CoverStop = PlayerObj.GetComponent<PlayerController>().CoverShow;
         camLock = PlayerObj.GetComponent<PlayerController>().camLock;

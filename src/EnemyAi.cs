@@ -159,8 +159,7 @@ public class EnemyAi : MonoBehaviour
         {
             // Phase 2 length falls with difficulty: 2 points gives 1/4 of a step added to t per
             // second; at 6 points the divisor reaches zero.
-            float tSpeed = difPoints * 1;
-            float curSpeed = 6 - tSpeed;
+            float curSpeed = 6 - difPoints;
             t += Time.deltaTime / curSpeed;
             transform.position = Vector2.Lerp(this.gameObject.transform.position, DashNode3.transform.position, t);
         }
@@ -271,7 +270,7 @@ public class EnemyAi : MonoBehaviour
                 // The fresh clone is found by its default name and renamed at once, so the next
                 // Find cannot return it again.
                 loadedProj = GameObject.Find("WizardProjectile(Clone)");
-                loadedProj.name = (cyclei.ToString() + i.ToString()).ToString();
+                loadedProj.name = cyclei.ToString() + i.ToString();
                 loadedProj.transform.parent = spawnArea.transform;
                 float tMod = difPoints * 1.50f;
                 // Projectile speed adds the camera speed so shots keep their pace relative to the

@@ -59,7 +59,7 @@ public class MiniMap : MonoBehaviour
     {
         // Updates this position of object to align with the camera position
 
-        DisTracker = (int)(GameObject.Find("CameraContainer").gameObject.transform.position.x);
+        DisTracker = (int)(GameObject.Find("CameraContainer").transform.position.x);
 
         // Looked up every step; if no object is named "MiniMap", Map is null and the icon toggles
         // below throw.
